@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ControlsManager : MonoBehaviour
+{
+    public string steering;
+
+    public void ChangeSteering(string type)
+    {
+        steering = type;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FollowPlayer : MonoBehaviour
+{
+    public Transform player;
+
+    void LateUpdate()
+    {
+        transform.position = player.position;
+    }
+}
