@@ -4,10 +4,12 @@ using UnityEngine.SceneManagement;
 public class GameManager : MonoBehaviour {
     public TaskController taskController;
     public MonoPull pull;
+    public BotController botController;
     void Start () {
         MIBEVO_Show.Instance.ShowNow();
         Managers.Pause.Play();
         taskController.Init();
+        botController.Init();
     }
 
     /// <summary>
