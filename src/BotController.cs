@@ -87,7 +87,7 @@ public class BotController : MonoBehaviour
         while (true)
         {
             yield return wfs;
-            for (int i = 0; i < objects_spawned.Count; i++)
+            for (int i = objects_spawned.Count - 1; i >= 0; i--)
                 if (Vector3.SqrMagnitude(objects_spawned[i].position - player.position) > destroy_radius_sqr)
                     if(!objects_spawned[i].NPC.dontDestroy)
                       ReturnInPull(objects_spawned[i]);
