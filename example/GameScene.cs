@@ -5,10 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Builds the Game scene's objects with the fields the scene sets: placeholders, no art. Levels 1
-/// to 20 start at (10 * level, 0, -20) and finish at (10 * level, 0, 80); every tenth level has
-/// radius 0 (no finish zone), every fourth is at night. Each level has a police car, hidden
-/// until PoliceManager shows it.
+/// Builds the Game scene's objects with the fields the scene sets: placeholders, no art. Every
+/// tenth level has radius 0, every fourth is at night; each level's police car starts hidden.
 /// </summary>
 public static class GameScene
 {
@@ -59,38 +57,38 @@ public static class GameScene
         Part<Image>("Mission1", true, ui.buttonsPanel).AddComponent<Missin1Button>().tutorial = Part<Image>("Tutorial", false);
         text.text = Part<Text>("MissionText", true).GetComponent<Text>();
 
-        GameObject player = Place("Player", "Player", 0, 0);
+        GameObject player = Place("Player", 0, 0, "Player");
         player.AddComponent<SphereCollider>();
         playerManager.player = player;
-        Place("Car", "HijackedCar", 5, 0).AddComponent<BoxCollider>();
-        Place("CarZone", "HijackedCar", 5, 0).AddComponent<SphereCollider>().isTrigger = true;
-        Cam cam = Place("Camera", "MainCamera", 0, 0).AddComponent<Cam>();
+        Place("Car", 5, 0, "HijackedCar").AddComponent<BoxCollider>();
+        Place("CarZone", 5, 0, "HijackedCar").AddComponent<SphereCollider>().isTrigger = true;
+        Cam cam = Place("Camera", 0, 0, "MainCamera").AddComponent<Cam>();
         cam.target = player.transform;
-        GameObject day = Place("Day", "Untagged", 0, 0), night = Place("Night", "Untagged", 0, 0);
+        GameObject day = Place("Day"), night = Place("Night");
         daytime.daytimeObjects = new[] { day, night };
-        MinimapDisableLights minimap = Place("MinimapCamera", "Untagged", 0, 0).AddComponent<MinimapDisableLights>();
-        minimap.cameraLight = Place("MinimapLight", "Untagged", 0, 0).AddComponent<Light>();
+        MinimapDisableLights minimap = Place("MinimapCamera").AddComponent<MinimapDisableLights>();
+        minimap.cameraLight = Place("MinimapLight").AddComponent<Light>();
         minimap.cameraLight.enabled = false;
         minimap.Lights = new List<Light> { day.AddComponent<Light>(), night.AddComponent<Light>() };
         for (int i = 0; i < 4; i++)
         {
-            Place("Node" + i, "Node", 60 * i, 30).AddComponent<SphereCollider>().isTrigger = true;
+            Place("Node" + i, 60 * i, 30, "Node").AddComponent<SphereCollider>().isTrigger = true;
         }
-        Place("LoseZone", "Untagged", -100, 0).AddComponent<LoseTrigger>();
+        Place("LoseZone", -100, 0).AddComponent<LoseTrigger>();
 
-        GameObject road = Place("Road", "Untagged", 0, 0);
+        GameObject road = Place("Road");
         road.layer = 8;
         road.transform.position = new Vector3(0, -0.5f, 0);
         road.AddComponent<BoxCollider>().size = new Vector3(400, 1, 400);
-        GameObject car = Place("TrafficCar", "Untagged", 0, 0);
+        GameObject car = Place("TrafficCar");
         car.SetActive(false);
         car.AddComponent<NavMeshAgent>();
         car.AddComponent<CarAI>();
         car.AddComponent<BoxCollider>();
-        game.pull = Place("Pool", "Untagged", 0, 0).AddComponent<MonoPull>();
+        game.pull = Place("Pool").AddComponent<MonoPull>();
         game.pull.keys = new[] { "Car" };
         game.pull.prefabs = new[] { car };
-        BotController traffic = game.botController = Place("Traffic", "Untagged", 0, 0).AddComponent<BotController>();
+        BotController traffic = game.botController = Place("Traffic").AddComponent<BotController>();
         traffic.min_spawn_radius = 20;
         traffic.max_spawn_radius = 60;
         traffic.destroy_radius_sqr = 40000;
@@ -99,12 +97,12 @@ public static class GameScene
         traffic.layer_mask = 1 << road.layer;
         traffic.setOfBot = new[] { new BotSet { objectWithAllowedLayer = road, keys = new[] { "Car" } } };
 
-        TaskController task = game.taskController = Place("Finish", "Untagged", 0, 0).AddComponent<TaskController>();
+        TaskController task = game.taskController = Place("Finish").AddComponent<TaskController>();
         task.GetComponent<SphereCollider>().isTrigger = true;
-        task.arrow = Place("Arrow", "Untagged", 0, 0).transform;
+        task.arrow = Place("Arrow").transform;
         task.player = player.transform;
         task.myCamera = cam;
-        task.missionMark = Place("MissionMark", "Untagged", 0, 0).AddComponent<FollowPlayer>();
+        task.missionMark = Place("MissionMark").AddComponent<FollowPlayer>();
         task.positionStart = new Transform[21];
         task.positionsFinish = new Transform[21];
         task.radiuses = new float[21];
@@ -113,20 +111,20 @@ public static class GameScene
         police.policeInLevels = new GameObject[21];
         for (int level = 1; level <= 20; level++)
         {
-            task.positionStart[level] = Place("Start" + level, "Untagged", 10 * level, -20).transform;
+            task.positionStart[level] = Place("Start" + level, 10 * level, -20).transform;
             task.positionStart[level].eulerAngles = new Vector3(0, 90, 0);
-            task.positionsFinish[level] = Place("Finish" + level, "Untagged", 10 * level, 80).transform;
+            task.positionsFinish[level] = Place("Finish" + level, 10 * level, 80).transform;
             task.radiuses[level] = level % 10 == 0 ? 0 : 10;
             task.daytimeInMissions[level - 1] = level % 4 == 0 ? DaytimeManager.Daytime.Night : DaytimeManager.Daytime.Day;
             text.missionTexts[level] = "Mission " + level;
-            GameObject cop = police.policeInLevels[level] = Place("Police" + level, "Police", 10 * level + 30, -20);
+            GameObject cop = police.policeInLevels[level] = Place("Police" + level, 10 * level + 30, -20, "Police");
             cop.SetActive(false);
             cop.AddComponent<PoliceNavMeshController>().target = player.transform;
             cop.AddComponent<SphereCollider>().isTrigger = true;
         }
     }
 
-    static GameObject Place(string name, string tag, float x, float z)
+    static GameObject Place(string name, float x = 0, float z = 0, string tag = "Untagged")
     {
         GameObject obj = new GameObject(name) { tag = tag };
         obj.transform.position = new Vector3(x, 0, z);

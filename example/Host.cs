@@ -16,9 +16,7 @@ public static class Host
         Console.WriteLine("Lines: OBJECT METHOD [VALUE], send MESSAGE, wait SECONDS, show [OBJECT].");
         string line;
         while ((line = Console.ReadLine()) != null)
-        {
             Do(line);
-        }
     }
 
     /// <summary>
@@ -36,12 +34,7 @@ public static class Host
     /// </summary>
     public static GameObject Find(string name)
     {
-        GameObject found = Engine.objects.FirstOrDefault(o => o.name == name);
-        if (found == null)
-        {
-            throw new ArgumentException("no object " + name);
-        }
-        return found;
+        return Engine.objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("no object " + name);
     }
 
     /// <summary>
@@ -53,33 +46,22 @@ public static class Host
         try
         {
             if (words.Length == 0)
-            {
                 return;
-            }
             if (words[0] == "wait")
-            {
                 Engine.Run(Number(words[1]));
-                return;
-            }
-            if (words[0] == "show")
-            {
+            else if (words[0] == "show")
                 Show(words.Length > 1 ? Find(words[1]) : null);
-                return;
-            }
-            if (words[0] == "send")
-            {
-                // The rest of the game puts the player on foot before it says so.
-                if (words[1] == "PLAYER_OUT_OF_CAR")
-                {
-                    Managers.Player.status = PlayerManager.playerState.onFoot;
-                }
-                Messenger.Broadcast(words[1]);
-            }
             else
             {
-                Send(Find(words[0]), words);
+                // The rest of the game puts the player on foot before it says so.
+                if (words[0] == "send" && words[1] == "PLAYER_OUT_OF_CAR")
+                    Managers.Player.status = PlayerManager.playerState.onFoot;
+                if (words[0] == "send")
+                    Messenger.Broadcast(words[1]);
+                else
+                    Send(Find(words[0]), words);
+                Engine.Run(Engine.frame);
             }
-            Engine.Run(Engine.frame);
         }
         catch (Exception e)
         {
@@ -97,9 +79,7 @@ public static class Host
             .Select(c => c.GetType().GetMethod(words[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             .FirstOrDefault(m => m != null);
         if (method == null)
-        {
             throw new ArgumentException(target.name + " has no " + words[1]);
-        }
         if (words.Length < 3)
         {
             target.SendMessage(words[1]);
@@ -132,11 +112,9 @@ public static class Host
         }
         Console.WriteLine(target.name + (target.activeSelf ? ": shown" : ": hidden"));
         foreach (Component component in target.GetComponents<Component>())
-        {
             Console.WriteLine("  " + component.GetType().Name + ": " + string.Join(", ", component.GetType()
                 .GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.FieldType.IsValueType || f.FieldType == typeof(string)))
                 .Select(f => f.Name + " " + f.GetValue(component))));
-        }
     }
 }

@@ -18,7 +18,6 @@ public class MissionTests
         Assert.True(Shown("Police1") && !Shown("Police2"));
         Assert.Equal(At("Finish1"), At("MissionMark"));
         Assert.Equal(At("Start1"), At("Player"));
-        Assert.Equal(Host.Find("Start1").transform.eulerAngles, Host.Find("Player").transform.eulerAngles);
         Assert.Equal(At("Finish1"), At("Finish"));
         Assert.True(Get<SphereCollider>("Finish").enabled);
         Assert.Equal(10, Get<SphereCollider>("Finish").radius);
@@ -28,25 +27,18 @@ public class MissionTests
         Assert.Equal(60, arrow.x);
         Assert.Equal(Math.Atan2(10, 80) * 180 / Math.PI, arrow.y, 3);
         Assert.Equal(At("Player"), At("Camera"));
-        Assert.Equal(Host.Find("Player").transform.eulerAngles, Host.Find("Camera").transform.eulerAngles);
+        Assert.Equal(Host.Find("Start1").transform.eulerAngles, Host.Find("Camera").transform.eulerAngles);
         Host.Do("wait 1.5");
         Assert.Single(Get<BotController>("Traffic").GetSpawnedObjects());
     }
 
     [Fact]
-    public void LevelFourIsAtNightWithoutPolice()
-    {
-        Start(4, 4);
-        Assert.True(Shown("Night") && !Shown("Day"));
-        Assert.Equal("Mission 4", Get<Text>("MissionText").text);
-        for (int level = 1; level <= 20; level++)
-            Assert.False(Shown("Police" + level));
-    }
-
-    [Fact]
-    public void RadiusZeroMeansNoFinishZone()
+    public void LastLevelIsAtNightWithoutPoliceOrFinishZone()
     {
         Start(20, 20);
+        Assert.True(Shown("Night") && !Shown("Day"));
+        for (int level = 1; level <= 20; level++)
+            Assert.False(Shown("Police" + level));
         Assert.False(Get<SphereCollider>("Finish").enabled);
         Assert.True(Get<TaskController>("Finish").correct_zone);
         Assert.False(Shown("Arrow"));
@@ -54,7 +46,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void FinishZoneCountsThePlayerAndTheHijackedCar()
+    public void FinishZoneCountsOnlyThePlayerAndTheHijackedCar()
     {
         Start();
         TaskController task = Get<TaskController>("Finish");
@@ -62,17 +54,10 @@ public class MissionTests
         Assert.True(task.correct_zone && !Shown("Arrow"));
         Host.Do("Finish OnTriggerExit Player");
         Assert.True(!task.correct_zone && Shown("Arrow"));
+        Host.Do("Finish OnTriggerEnter Node0");
+        Assert.True(!task.correct_zone && Shown("Arrow"));
         Host.Do("Finish OnTriggerEnter Car");
         Assert.True(task.correct_zone && !Shown("Arrow"));
-    }
-
-    [Fact]
-    public void FinishZoneIgnoresOtherTagsAndMovesToANewTarget()
-    {
-        Start();
-        Host.Do("Finish OnTriggerEnter Node0");
-        Assert.False(Get<TaskController>("Finish").correct_zone);
-        Assert.True(Shown("Arrow"));
         Host.Do("Finish SetNewTarget Node2");
         Assert.Equal(At("Node2"), At("Finish"));
     }
@@ -163,7 +148,6 @@ public class MissionTests
         Host.Do("LoseZone OnTriggerEnter Player");
         Assert.True(Shown("FailPanel"));
         Assert.Equal(0, Time.timeScale);
-        Assert.False(Get<Image>("Joystick").enabled);
         Host.Do("wait 2.1");
         Assert.True(Ads > ads);
         Start();

@@ -7,8 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts as a player does: saved data at its levels, then the Game scene that example/
-/// builds, through its first frame. Lines go through the host as typed.
+/// Each test starts from saved data at its levels and the Game scene that example/ builds.
 /// </summary>
 public static class Scene
 {

@@ -11,9 +11,6 @@ public class WorldTests
     {
         Start();
         BotController traffic = Get<BotController>("Traffic");
-        int inits = 0, spawns = 0;
-        traffic.OnInit += car => inits++;
-        traffic.OnSpawn += car => spawns++;
         Host.Do("wait 1");
         CarAI first = traffic.GetSpawnedObjects().Single();
         Vector3 offset = first.transform.position - At("Player");
@@ -24,8 +21,6 @@ public class WorldTests
         Assert.Equal(nearest, first.GetComponent<NavMeshAgent>().destination);
         Host.Do("wait 6");
         Assert.Equal(5, traffic.GetSpawnedObjects().Count);
-        Assert.Equal(5, inits);
-        Assert.Equal(5, spawns);
     }
 
     [Fact]

@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine's player loop, time, saved prefs, randomness and scene loading.
-// Engine is the stand-in's own (Unity has no name for it): the host sets BuildScene and runs
-// frames with Run. Debug.Log prints its line; Gizmos draw nothing; PlayerPrefs stay in memory.
+// Stand-in for the Unity engine's player loop, time, prefs (kept in memory), randomness and scene
+// loading. Engine is the stand-in's own: the host sets BuildScene and runs frames with Run.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -166,11 +165,6 @@ namespace UnityEngine
 
         public static void Save()
         {
-        }
-
-        public static void DeleteAll()
-        {
-            ints.Clear();
         }
     }
 

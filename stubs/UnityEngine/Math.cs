@@ -34,7 +34,6 @@ namespace UnityEngine
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public float this[int i] { get { return i == 0 ? x : i == 1 ? y : z; } }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
         {

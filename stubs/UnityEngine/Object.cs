@@ -1,8 +1,6 @@
-// Stand-in for the Unity engine, which can't run here: only the members that the game's scripts
-// and the host use. Every object lives in one scene list (Engine.objects). A script gets Awake and
-// OnEnable when its object is first shown, OnDisable when it is hidden, Start before its first
-// frame. Transforms compose nothing through their parents (localPosition is position), and every
-// object's transform is a RectTransform, so UI parts and scene parts are built alike.
+// Stand-in for the Unity engine, which can't run here: only what the scripts and the host use.
+// Objects live in one scene list (Engine.objects). Parents compose no transforms (localPosition is
+// position); every transform is a RectTransform, so UI and scene parts are built alike.
 using System;
 using System.Collections;
 using System.Linq;
@@ -20,9 +18,6 @@ namespace UnityEngine
             return name;
         }
 
-        /// <summary>
-        /// Copies the object's tag, layer and components; the copy is shown if the original is.
-        /// </summary>
         public static GameObject Instantiate(GameObject original)
         {
             GameObject copy = new GameObject(original.name + "(Clone)") { tag = original.tag, layer = original.layer };
@@ -130,9 +125,6 @@ namespace UnityEngine
             return GetComponentsInChildren<T>().FirstOrDefault();
         }
 
-        /// <summary>
-        /// This object's components, then those of its shown children.
-        /// </summary>
         public T[] GetComponentsInChildren<T>()
         {
             return GetComponents<T>().Concat(Engine.objects.Where(o => o.activeSelf && o.transform.parent == transform)
@@ -149,13 +141,7 @@ namespace UnityEngine
             return Engine.objects.Where(o => o.activeSelf && o.tag == tag).ToArray();
         }
 
-        public void SendMessage(string methodName)
-        {
-            foreach (Component component in components.ToArray())
-                component.Call(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, params object[] value)
         {
             foreach (Component component in components.ToArray())
                 component.Call(methodName, value);
@@ -177,9 +163,6 @@ namespace UnityEngine
             return gameObject.CompareTag(tag);
         }
 
-        /// <summary>
-        /// Calls the method of that name and number of parameters, if the script has one.
-        /// </summary>
         internal object Call(string method, params object[] args)
         {
             MethodInfo info = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)

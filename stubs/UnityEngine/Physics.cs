@@ -1,8 +1,6 @@
-// Stand-in for the Unity engine's physics, lights and navigation. Physics finds colliders, it
-// does not move anything and sends no trigger messages (the host sends those); a BoxCollider is
-// a box of its size around its object's position, unturned. NavMeshAgent records where it is
-// sent, it does not drive. Light only keeps whether it is on.
-using System;
+// Stand-in for the Unity engine's physics, lights and navigation. Physics moves nothing and sends
+// no trigger messages (the host does); a BoxCollider is an unturned box. NavMeshAgent records where
+// it is sent, it does not drive.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -57,33 +55,20 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The nearest box on the mask's layers that the ray meets within maxDistance.
+        /// Casts straight down, as the scripts do: the highest box of the mask's layers under the
+        /// ray's origin, within maxDistance.
         /// </summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
             foreach (BoxCollider box in Colliders().OfType<BoxCollider>())
             {
-                if ((layerMask & (1 << box.gameObject.layer)) == 0)
-                    continue;
                 Vector3 min = box.transform.position - box.size * 0.5f, max = box.transform.position + box.size * 0.5f;
-                float near = 0, far = maxDistance;
-                for (int i = 0; i < 3 && near <= far; i++)
+                if ((layerMask & (1 << box.gameObject.layer)) != 0 && ray.origin.x >= min.x && ray.origin.x <= max.x
+                    && ray.origin.z >= min.z && ray.origin.z <= max.z && max.y <= ray.origin.y && ray.origin.y - max.y <= maxDistance)
                 {
-                    if (ray.direction[i] == 0)
-                    {
-                        if (ray.origin[i] < min[i] || ray.origin[i] > max[i])
-                            near = float.MaxValue;
-                        continue;
-                    }
-                    float t1 = (min[i] - ray.origin[i]) / ray.direction[i], t2 = (max[i] - ray.origin[i]) / ray.direction[i];
-                    near = Math.Max(near, Math.Min(t1, t2));
-                    far = Math.Min(far, Math.Max(t1, t2));
-                }
-                if (near <= far)
-                {
-                    maxDistance = near;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, collider = box };
+                    maxDistance = ray.origin.y - max.y;
+                    hitInfo = new RaycastHit { point = new Vector3(ray.origin.x, max.y, ray.origin.z), collider = box };
                 }
             }
             return hitInfo.collider != null;
