@@ -53,13 +53,15 @@ public static class Host
                 Show(words.Length > 1 ? Find(words[1]) : null);
             else
             {
-                // The rest of the game puts the player on foot before it says so.
-                if (words[0] == "send" && words[1] == "PLAYER_OUT_OF_CAR")
-                    Managers.Player.status = PlayerManager.playerState.onFoot;
-                if (words[0] == "send")
-                    Messenger.Broadcast(words[1]);
-                else
+                if (words[0] != "send")
                     Send(Find(words[0]), words);
+                else
+                {
+                    // The rest of the game puts the player on foot before it says so.
+                    if (words[1] == "PLAYER_OUT_OF_CAR")
+                        Managers.Player.status = PlayerManager.playerState.onFoot;
+                    Messenger.Broadcast(words[1]);
+                }
                 Engine.Run(Engine.frame);
             }
         }

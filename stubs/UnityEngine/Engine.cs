@@ -111,8 +111,7 @@ namespace UnityEngine
             loading = false;
             foreach (GameObject o in objects.ToArray())
                 if (o.activeSelf)
-                    foreach (MonoBehaviour behaviour in o.GetComponents<MonoBehaviour>())
-                        behaviour.Enable();
+                    o.Enable();
         }
     }
 

@@ -60,15 +60,18 @@ namespace UnityEngine
                 return;
             Console.WriteLine((value ? "shown: " : "hidden: ") + name);
             if (value)
-            {
-                foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
-                    behaviour.Enable();
-            }
+                Enable();
             else
             {
                 Each("OnDisable");
                 Engine.routines.RemoveAll(r => !r.invoke && r.owner.gameObject == this);
             }
+        }
+
+        internal void Enable()
+        {
+            foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
+                behaviour.Enable();
         }
 
         internal void Each(string method)
