@@ -32,7 +32,6 @@ public class UIController : MonoBehaviour
         Messenger.AddListener("PLAY_CLICKED", Play);
         Messenger.AddListener("TIME_UPDATED", UpdateTimer);
         Messenger.AddListener("TIME_IS_UP", FailPanel);
-        Messenger.AddListener("PLAYER_DIED", FailPanel);
         timerText = timer.GetComponentInChildren<Text>();
         health = currentHealth.rectTransform.localScale.x;
         partsOfInterface = new List<GameObject>();
@@ -56,7 +55,6 @@ public class UIController : MonoBehaviour
         Messenger.RemoveListener("PLAY_CLICKED", Play);
         Messenger.RemoveListener("TIME_UPDATED", UpdateTimer);
         Messenger.RemoveListener("TIME_IS_UP", FailPanel);
-        Messenger.RemoveListener("PLAYER_DIED", FailPanel);
     }
     public void SetLoading()
     {

@@ -149,7 +149,7 @@ public class MissionTests
         Assert.True(Shown("FailPanel"));
         Assert.Equal(0, Time.timeScale);
         Host.Do("wait 2.1");
-        Assert.True(Ads > ads);
+        Assert.Equal(ads + 1, Ads);
         Start();
         Host.Do("LoseZone OnTriggerEnter Car");
         Assert.True(Shown("FailPanel"));
