@@ -115,7 +115,7 @@ public class PoliceNavMeshController : MonoBehaviour
     {
         float radius = 100;
         GameObject obj = null;
-        float prev_distance = radius;
+        float prev_distance = float.MaxValue;
         do
         {
             Collider[] overlapedObjects = Physics.OverlapSphere(transform.position, radius);

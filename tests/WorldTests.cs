@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static Scene;
@@ -85,10 +86,11 @@ public class WorldTests
         Host.Do("Police1 OnTriggerExit Car");
         Assert.False(agent.isStopped);
         Assert.Equal(new Vector3(7, 0, 7), agent.destination);
-        Host.Do("send PLAYER_OUT_OF_CAR");
+        Host.Find("Police1").transform.position = new Vector3(0, 0, -150);
+        Assert.True(Task.Run(() => Host.Do("send PLAYER_OUT_OF_CAR")).Wait(10000));
         Host.Do("wait 0.1");
         Assert.Equal(5, agent.speed);
-        Assert.Equal(At("Node1"), agent.destination);
+        Assert.Equal(At("Node0"), agent.destination);
     }
 
     [Fact]
