@@ -149,7 +149,7 @@ public class PoliceNavMeshController : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.CompareTag("HijackedCar") || other.CompareTag("HijackedCar"))
+        if (other.CompareTag("HijackedCar"))
         {
             if (!other.isTrigger)
             {

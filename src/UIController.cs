@@ -43,7 +43,7 @@ public class UIController : MonoBehaviour
     {
         carControllers.SetActive(false);
         hijackButton.SetActive(false);
-        winScreen.SetActive(false); ;
+        winScreen.SetActive(false);
     }
 
     void OnDestroy()
@@ -198,8 +198,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     private void CheckSyncOfGasBrake()
     {
-        gas.GetComponent<Image>().enabled = dGearBox.activeSelf ? true : false;
-        brake.GetComponent<Image>().enabled = rGearBox.activeSelf ? true : false;
+        gas.GetComponent<Image>().enabled = dGearBox.activeSelf;
+        brake.GetComponent<Image>().enabled = rGearBox.activeSelf;
     }
     /// <summary>
     /// Counts Time.unscaledDeltaTime, so the 2 s wait elapses even when Time.timeScale is 0.
