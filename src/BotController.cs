@@ -55,13 +55,13 @@ public class BotController : MonoBehaviour
         pull = MonoPull.Instance;
         player = Managers.Player.player.transform;
         StartCoroutine("cr_SpawnCD");
-        FillSetOfBotDictitonary();
+        FillSetOfBotDictionary();
     }
 
     /// <summary>
     /// Keyed by layer. Two BotSets on the same layer make Add throw ArgumentException.
     /// </summary>
-    void FillSetOfBotDictitonary()
+    void FillSetOfBotDictionary()
     {
         botSetDictionary = new Dictionary<int, BotSet>();
         foreach (BotSet bf in setOfBot)

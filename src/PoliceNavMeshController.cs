@@ -118,15 +118,15 @@ public class PoliceNavMeshController : MonoBehaviour
         float prev_distance = float.MaxValue;
         do
         {
-            Collider[] overlapedObjects = Physics.OverlapSphere(transform.position, radius);
-            for (int i = 0; i < overlapedObjects.Length; i++)
+            Collider[] overlappedObjects = Physics.OverlapSphere(transform.position, radius);
+            for (int i = 0; i < overlappedObjects.Length; i++)
             {
-                if (overlapedObjects[i].CompareTag("Node"))
+                if (overlappedObjects[i].CompareTag("Node"))
                 {
-                    if (Vector3.Distance(transform.position, overlapedObjects[i].gameObject.transform.position) < prev_distance)
+                    if (Vector3.Distance(transform.position, overlappedObjects[i].gameObject.transform.position) < prev_distance)
                     {
-                        obj = overlapedObjects[i].gameObject;
-                        prev_distance = Vector3.Distance(transform.position, overlapedObjects[i].gameObject.transform.position);
+                        obj = overlappedObjects[i].gameObject;
+                        prev_distance = Vector3.Distance(transform.position, overlappedObjects[i].gameObject.transform.position);
                     }
                 }
             }

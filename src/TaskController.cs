@@ -65,7 +65,7 @@ public class TaskController : MonoBehaviour
     /// Levels 4, 8, 11, 13, 15, 17, 19 and 20 get no police. Every other level passes its own
     /// number.
     /// </summary>
-    void ApllyPolice(int level)
+    void ApplyPolice(int level)
     {
         switch (level)
         {
@@ -133,7 +133,7 @@ public class TaskController : MonoBehaviour
     {
         Managers.Daytime.SetDaytime(daytimeInMissions[id-1]);
         Managers.Text.ShowTextmission(id);
-        ApllyPolice(id);
+        ApplyPolice(id);
         missionMark.player = positionsFinish[id].transform;
         ID = id;
         if (radiuses[id] == 0)
