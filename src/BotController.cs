@@ -64,9 +64,9 @@ public class BotController : MonoBehaviour
     void FillSetOfBotDictionary()
     {
         botSetDictionary = new Dictionary<int, BotSet>();
-        foreach (BotSet bf in setOfBot)
+        foreach (BotSet botSet in setOfBot)
         {
-            botSetDictionary.Add(bf.objectWithAllowedLayer.layer, bf);
+            botSetDictionary.Add(botSet.objectWithAllowedLayer.layer, botSet);
         }
 
     }
@@ -226,11 +226,11 @@ public class BotController : MonoBehaviour
     {
         if (hit.collider == null)
             return false;
-        foreach (BotSet bf in botSetDictionary.Values)
+        foreach (BotSet botSet in botSetDictionary.Values)
         {
-            if (hit.collider.gameObject.layer == bf.objectWithAllowedLayer.layer)
+            if (hit.collider.gameObject.layer == botSet.objectWithAllowedLayer.layer)
             {
-                currentBotSet = botSetDictionary[bf.objectWithAllowedLayer.layer];
+                currentBotSet = botSetDictionary[botSet.objectWithAllowedLayer.layer];
                 return true;
             }
         }
